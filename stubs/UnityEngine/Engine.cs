@@ -49,7 +49,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Empties the scene and sets time, touches and the active scene back.</summary>
+        /// <summary>Host, for tests: empties the scene, sets time, touches and the active scene back, and drops the sceneLoaded handlers.</summary>
         public static void Reset()
         {
             objects.Clear();
