@@ -1,24 +1,15 @@
 // Stand-in for the Google Mobile Ads plug-in's interstitials. There is no network: an ad loads at
 // once, and showing one counts in InterstitialAd.shown. Not the plug-in.
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        internal Dictionary<string, string> extras = new Dictionary<string, string>();
-
         public class Builder
         {
-            private readonly AdRequest request = new AdRequest();
-
-            public Builder AddExtra(string key, string value)
-            {
-                request.extras[key] = value;
-                return this;
-            }
-
-            public AdRequest Build() { return request; }
+            /// <summary>Extras only matter to a real ad server, so they are not kept.</summary>
+            public Builder AddExtra(string key, string value) { return this; }
+            public AdRequest Build() { return new AdRequest(); }
         }
     }
 

@@ -9,7 +9,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> toDestroy = new List<Object>();
+        internal static readonly List<GameObject> toDestroy = new List<GameObject>();
         internal static readonly List<(MonoBehaviour script, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
@@ -34,11 +34,7 @@ namespace UnityEngine
                 if (Time.time < invoke.at || !invokes.Remove(invoke)) continue;
                 if (!invoke.script.gameObject.destroyed) Call(invoke.script, invoke.method, null);
             }
-            foreach (Object obj in toDestroy.ToArray())
-            {
-                if (obj is GameObject gameObj) Remove(gameObj);
-                else if (obj is Component component) component.gameObject.components.Remove(component);
-            }
+            foreach (GameObject gameObj in toDestroy.ToArray()) Remove(gameObj);
             toDestroy.Clear();
             if (SceneManager.toLoad != null)
             {

@@ -22,10 +22,10 @@ namespace UnityEngine
             return (T)(Object)copy.components[source.components.IndexOf((Component)(Object)original)];
         }
 
-        /// <summary>Removes the object at the end of the frame.</summary>
+        /// <summary>Removes the game object, the only kind the scripts destroy, at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            Engine.toDestroy.Add(obj);
+            Engine.toDestroy.Add((GameObject)obj);
         }
     }
 
@@ -100,7 +100,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>() where T : Component
         {
