@@ -33,7 +33,6 @@ static class Program
         Console.WriteLine($"{Time.time:0.00} s: after 0.5 s on \">\" the hero is at x {pers.position.x:0.00}");
 
         Input.SetTouches(knopkaA);
-        pers.GetComponent<Rigidbody>().velocity = Vector3.zero; // he has landed: the stand-in has no gravity
         EventTrigger a = GameObject.Find("A").GetComponent<EventTrigger>();
         a.OnPointerDown(null);
         Engine.Step(0.02f);

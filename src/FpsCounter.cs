@@ -23,6 +23,8 @@ public class FpsCounter : MonoBehaviour {
 
 	void Start()
 	{
+		// отсчет секунд от загрузки сцены
+		oldsekundi = (int)Time.time;
 		// A value of 5 or less, including the initial 0, counts as not yet measured.
 		if (FpsVnachale > 5) {
 			fpsText.text = FpsVnachale.ToString();

@@ -17,7 +17,7 @@ public class LifeCounter : MonoBehaviour {
 	public GameObject ekranSmerti;
 
 	//реклама
-	private GameObject plus3Btn;
+	public GameObject plus3Btn;
 	private InterstitialAd interstitial;
 	private bool noReclam = false;
 	void Start()
@@ -98,6 +98,14 @@ public class LifeCounter : MonoBehaviour {
 		// If the ad has not loaded by then, no ad is shown for this death.
 		if (interstitial.IsLoaded()) {
 			interstitial.Show ();
+			interstitial.Destroy ();
+		}
+	}
+
+	void OnDestroy()
+	{
+		// реклама не нужна после сцены
+		if (null != interstitial) {
 			interstitial.Destroy ();
 		}
 	}

@@ -22,7 +22,7 @@ public class Peremeshenie : MonoBehaviour
     private float ojid1;// время ожидания
     private float axisHodbi; // ось X ходьбы 
     private int napravlenie;
-    private bool najato;// нажато 
+    private bool najato = true;// нажато 
     private bool konec;
     private AudioSource audioSo;
     public AudioClip jumpeZvuk; // аудио прыжка
@@ -108,7 +108,7 @@ public class Peremeshenie : MonoBehaviour
 
     /// <summary>
     /// Reads up to two touches, sets napravlenie to -1, 0 or 1, moves the body, and fires the
-    /// automatic jump when grounded.
+    /// jump that "A" asked for when grounded.
     /// </summary>
     void Upravlenie_Android()
     {

@@ -20,7 +20,7 @@ public class Peremeshenie_led : MonoBehaviour
     private float ojid1; // время ожидания
     private float axisHodbi; // ось X ходьбы 
     private int napravlenie;
-    private bool najato; // нажато
+    private bool najato = true; // нажато
     private bool konec;
     private AudioSource audioSo;
     public AudioClip jumpeZvuk; // аудио прыжка
@@ -147,17 +147,19 @@ public class Peremeshenie_led : MonoBehaviour
                 }
             }
         }
-        // The axis can stay non-zero for a long time on ice, so walls at 0.35 still only clamp the
-        // direction. The hero keeps sliding into the wall until the axis runs out.
+        // The axis can stay non-zero for a long time on ice, so a wall at 0.35 clamps the axis
+        // too, and the slide stops there.
         if (Mathf.Abs(axisHodbi) > 0.01f && !prignulsya)
         {
             if (Physics.Raycast(transform.position, Vector3.right, 0.35f, noBonus))
             {
                 napravlenie = Mathf.Clamp(napravlenie, -1, 0);
+                axisHodbi = Mathf.Clamp(axisHodbi, -1f, 0f);
             }
             if (Physics.Raycast(transform.position, -Vector3.right, 0.35f, noBonus))
             {
                 napravlenie = Mathf.Clamp(napravlenie, 0, 1);
+                axisHodbi = Mathf.Clamp(axisHodbi, 0f, 1f);
             }
             controller.position = new Vector3(controller.position.x + axisHodbi * Time.deltaTime * 7f, controller.position.y, controller.position.z);
             animat.SetBool("idet", true);

@@ -39,4 +39,12 @@ public class Reclamiruyu : MonoBehaviour {
 			interstitial.Destroy ();
 		}
 	}
+
+	void OnDestroy()
+	{
+		// реклама не нужна после сцены
+		if (null != interstitial) {
+			interstitial.Destroy ();
+		}
+	}
 }

@@ -38,6 +38,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWallStopsHisSlide()
+        {
+            Level.Build();
+            Transform pers = Led().transform;
+            Level.Box("stena", new Vector3(1.5f, 1, 0), new Vector3(1, 2, 1)).layer = Level.Zemlya;
+            Input.SetTouches(Level.Pravo);
+            Level.Run(1f);
+            // The ray sees the wall from x 0.65; one step of 0.14 more at most.
+            Assert.InRange(pers.position.x, 0.65f, 0.8f);
+        }
+
+        [Fact]
         public void HisOwnJumpCrouchDeathAndFinishRun()
         {
             Level.Build();
