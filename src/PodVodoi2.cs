@@ -89,7 +89,7 @@ camPos = GameObject.Find ("Main Camera").transform;
 				if (pli > periodStrelbi) {
 					pli = 0;
 					//выстрел торпедой
-					Transform tp = Instantiate (torpedka, new Vector3 (transform.position.x, transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
+					Instantiate (torpedka, new Vector3 (transform.position.x, transform.position.y - 0.3f, transform.position.z), Quaternion.identity);
 				}
 				Upravlenie_Android ();
 				Povorot ();

@@ -11,20 +11,20 @@ public class SmenaDiagonali : MonoBehaviour
 	{
 		if (coeficientDiagonali < -90) 
 		{
-		coeficientDiagonali = (float)Screen.width / (float)Screen.height;
+		coeficientDiagonali = (float)Screen.width / Screen.height;
 		}
 
-		Component cameras = GetComponent<Camera> ();
+		Camera cameras = GetComponent<Camera> ();
 		// Narrower screens get a larger orthographic size so the level still fits. At an aspect of
 		// 1.7 or more, the size set on the camera stays as it is.
 		if (coeficientDiagonali < 1.4f) {
-			cameras.GetComponent<Camera>().orthographicSize = 6.7f;
+			cameras.orthographicSize = 6.7f;
 		}
 		else if (coeficientDiagonali < 1.65f) {
-			cameras.GetComponent<Camera>().orthographicSize = 6.2f;
+			cameras.orthographicSize = 6.2f;
 		}
 		else if (coeficientDiagonali < 1.7f) {
-			cameras.GetComponent<Camera>().orthographicSize = 5.5f;
+			cameras.orthographicSize = 5.5f;
 		}
 	}
 }
