@@ -44,19 +44,19 @@ public class Peremeshenie_led : MonoBehaviour
         onTrigger.eventID = EventTriggerType.PointerDown;               // тип события 
         onTrigger.callback.AddListener((data) => { Prigaet(); });// функция
         events.triggers.Add(onTrigger);                         // собирает все функции события в Эвент
-        EventTrigger.Entry onTriggerCup = new EventTrigger.Entry();
-        onTriggerCup.eventID = EventTriggerType.PointerUp;  // при поднятии пальца
-        onTriggerCup.callback.AddListener((data) => { Prigaet1(); });   // функция
-        events.triggers.Add(onTriggerCup);
-        EventTrigger Cuplinaetsya = GameObject.Find("B").transform.GetComponent<EventTrigger>();
-        EventTrigger.Entry CuplinaetPalec = new EventTrigger.Entry();
-        CuplinaetPalec.eventID = EventTriggerType.PointerDown;
-        CuplinaetPalec.callback.AddListener((data) => { Priginaetsya(); });
-        Cuplinaetsya.triggers.Add(CuplinaetPalec);
-        EventTrigger.Entry CupTriggerCunjaetsy = new EventTrigger.Entry();
-        CupTriggerCunjaetsy.eventID = EventTriggerType.PointerUp;
-        CupTriggerCunjaetsy.callback.AddListener((data) => { Priginaetsya1(); });
-        Cuplinaetsya.triggers.Add(CupTriggerCunjaetsy);
+        EventTrigger.Entry onTriggerUp = new EventTrigger.Entry();
+        onTriggerUp.eventID = EventTriggerType.PointerUp;  // при поднятии пальца
+        onTriggerUp.callback.AddListener((data) => { Prigaet1(); });   // функция
+        events.triggers.Add(onTriggerUp);
+        EventTrigger eventsB = GameObject.Find("B").transform.GetComponent<EventTrigger>();
+        EventTrigger.Entry onTriggerB = new EventTrigger.Entry();
+        onTriggerB.eventID = EventTriggerType.PointerDown;
+        onTriggerB.callback.AddListener((data) => { Priginaetsya(); });
+        eventsB.triggers.Add(onTriggerB);
+        EventTrigger.Entry onTriggerBUp = new EventTrigger.Entry();
+        onTriggerBUp.eventID = EventTriggerType.PointerUp;
+        onTriggerBUp.callback.AddListener((data) => { Priginaetsya1(); });
+        eventsB.triggers.Add(onTriggerBUp);
     }
 
     /// <summary>
