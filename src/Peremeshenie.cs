@@ -262,11 +262,11 @@ public class Peremeshenie : MonoBehaviour
         }
         audioSo.PlayOneShot(jumpeZvuk);
     }
-            /// <summary>
-            /// Setting the timer to 3 pushes it past the 0.5 window, so releasing "A" ends the hold
-            /// boost for the rest of that jump.
-            /// </summary>
-            void Prigaet1()
+    /// <summary>
+    /// Setting the timer to 3 pushes it past the 0.5 window, so releasing "A" ends the hold
+    /// boost for the rest of that jump.
+    /// </summary>
+    void Prigaet1()
     {
         if (!persKplastine)// если нет plaftorm то
         {
